@@ -1,0 +1,40 @@
+/*
+ * When Vuforia is enabled, Start puts maskMaterial in every material slot of this object's
+ * renderer: directly as the shared material when there is one slot, otherwise as an array holding
+ * it once per slot.
+ */
+using UnityEngine;
+
+namespace Vuforia
+{
+    public class MaskOutBehaviour : MaskOutAbstractBehaviour
+    {
+        #region UNITY_MONOBEHAVIOUR_METHODS
+
+        void Start()
+        {
+            if (VuforiaRuntimeUtilities.IsVuforiaEnabled())
+            {
+                var r = GetComponent<Renderer>();
+                // The materials array is read only to count slots; sharedMaterials then replaces
+                // them.
+                var rendererSharedMaterialCount = r.materials.Length;
+                if (rendererSharedMaterialCount == 1)
+                {
+                    r.sharedMaterial = maskMaterial;
+                }
+                else
+                {
+                    var renderD = new Material[rendererSharedMaterialCount];
+                    for (var i = 0; i < rendererSharedMaterialCount; i++)
+                    {
+                        renderD[i] = maskMaterial;
+                    }
+                    r.sharedMaterials = renderD;
+                }
+            }
+        }
+
+        #endregion // UNITY_MONOBEHAVIOUR_METHODS
+    }
+}

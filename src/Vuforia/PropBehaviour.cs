@@ -1,0 +1,11 @@
+/*
+ * Empty subclass that gives the abstract prop behaviour a usable component.
+ */
+using UnityEngine;
+
+namespace Vuforia
+{
+    public class PropBehaviour : PropAbstractBehaviour
+    {
+    }
+}
