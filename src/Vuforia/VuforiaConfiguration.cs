@@ -1,0 +1,11 @@
+/*
+ * Empty subclass that gives the abstract Vuforia configuration a usable asset type.
+ */
+using UnityEngine;
+
+namespace Vuforia
+{
+    public class VuforiaConfiguration : VuforiaAbstractConfiguration
+    {
+    }
+}
