@@ -37,7 +37,7 @@ while (!Player.quit && (line = Console.ReadLine()) != null)
             if (TouchScreenKeyboard.visible is TouchScreenKeyboard k) Console.WriteLine($"-- keyboard: \"{k.text}\"");
             break;
         case "": break;
-        default: Console.WriteLine($"unknown or unfit command: {line.Trim()}"); Player.Frame(); break;
+        default: Console.WriteLine($"unknown or unfit command, skipped: {line.Trim()}"); break;
     }
 }
 PlayerPrefs.Save();
