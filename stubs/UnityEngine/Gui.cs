@@ -15,8 +15,7 @@ namespace UnityEngine
         /// Whether a point hits the control's part inside its area's or scroll view's visible rect.
         public bool Contains(Vector2 point) => rect.Contains(point) && clip.Contains(point);
 
-        public bool Visible => Math.Max(rect.x, clip.x) < Math.Min(rect.x + rect.width, clip.x + clip.width)
-            && Math.Max(rect.y, clip.y) < Math.Min(rect.y + rect.height, clip.y + clip.height);
+        public bool Visible => Group.Intersect(rect, clip) is { width: > 0, height: > 0 };
 
         public override string ToString() => $"{depth,5} {kind,-6} {rect} \"{content}\"";
     }
@@ -45,7 +44,7 @@ namespace UnityEngine
             origin = origin, cursor = origin, clip = Intersect(clip, box), roomW = box.width, roomH = box.height,
         };
 
-        static Rect Intersect(Rect a, Rect b)
+        internal static Rect Intersect(Rect a, Rect b)
         {
             float x = Math.Max(a.x, b.x), y = Math.Max(a.y, b.y);
             return new Rect(x, y, Math.Max(0, Math.Min(a.x + a.width, b.x + b.width) - x), Math.Max(0, Math.Min(a.y + a.height, b.y + b.height) - y));

@@ -246,9 +246,11 @@ namespace UnityEngine
         /// Writes what is held and reads the file again at the next call, as a new run would.
         internal static void Forget()
         {
-            if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(keys));
+            if (file != null) Write();
             file = null;
         }
+
+        static void Write() => File.WriteAllText(file, JsonSerializer.Serialize(keys));
 
         public static bool HasKey(string key) => Keys.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) =>
@@ -259,7 +261,11 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Keys[key] = "s:" + value;
         public static void DeleteKey(string key) => Keys.Remove(key);
         public static void DeleteAll() => Keys.Clear();
-        public static void Save() => File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(Keys));
+        public static void Save()
+        {
+            _ = Keys;
+            Write();
+        }
     }
 
     public class YieldInstruction { }
