@@ -35,9 +35,18 @@ while (!Player.quit && (line = Console.ReadLine()) != null)
             foreach (var c in Player.screen.Where(c => c.Visible).Reverse().OrderBy(c => c.depth)) Console.WriteLine(c);
             if (Player.dialog is Dialog d) Console.WriteLine($"-- dialog \"{d.title}\": {d.message} [{d.positive}] [{d.negative}]");
             if (TouchScreenKeyboard.visible is TouchScreenKeyboard k) Console.WriteLine($"-- keyboard: \"{k.text}\"");
+            // The renderer's part: the model placed under the ImageTarget, and each part's material.
+            if (GameObject.Find("ImageTarget")?.GetComponentsInChildren<VariationHandler>(true).FirstOrDefault() is VariationHandler model)
+            {
+                Console.WriteLine($"-- model {model.name} at {Xyz(model.transform.position)}, rotation {Xyz(model.transform.rotation.eulerAngles)}");
+                foreach (var r in model.GetComponentsInChildren<Renderer>(true))
+                    Console.WriteLine($"   {r.name}: {r.material?.name}, {(r.enabled ? "shown" : "hidden")}");
+            }
             break;
         case "": break;
         default: Console.WriteLine($"unknown or unfit command, skipped: {line.Trim()}"); break;
     }
 }
 PlayerPrefs.Save();
+
+static string Xyz(Vector3 v) => FormattableString.Invariant($"({v.x:0.##}, {v.y:0.##}, {v.z:0.##})");
