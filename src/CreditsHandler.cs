@@ -167,10 +167,8 @@ public class CreditsHandler : MonoBehaviour
 					// top, so y is flipped before testing the rects.
 					tapPosition.y = Screen.height - tapPosition.y;
 
-					// A tap on the reset-tutorial button counts as outside here and closes the
-					// panel.
 					if( !creditsRect.rect.Contains( tapPosition ) && !sendToButtonRect.rect.Contains( tapPosition ) &&
-						!contactUsButtonRect.rect.Contains( tapPosition ) )
+						!contactUsButtonRect.rect.Contains( tapPosition ) && !resetTutorialButtonRect.rect.Contains( tapPosition ) )
 					{
 						Hide ();
 					}

@@ -80,9 +80,11 @@ public class LoadingScene : MonoBehaviour
 		public void activateSceneChange ()
 		{
 				Debug.Log ("Activating Scene Change!");
-				// operation is null until StartLoadingLevel has passed the extraction step, so
-				// calling this earlier throws.
-				operation.allowSceneActivation = true;
+				// operation is null until StartLoadingLevel has passed the extraction step; an
+				// earlier call changes nothing.
+				if (operation != null) {
+						operation.allowSceneActivation = true;
+				}
 		}
 
 		public Texture2D splashToRender ()

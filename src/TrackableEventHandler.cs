@@ -48,9 +48,6 @@ ITrackableEventHandler
 		TrackableBehaviour.Status previousStatus,
 		TrackableBehaviour.Status newStatus)
 	{
-		// EXTENDED_TRACKED counts as found here, but RefreshTrackableState accepts only DETECTED
-		// and TRACKED. Under extended tracking, a refresh therefore hides children that the last
-		// event showed.
 		if (newStatus == TrackableBehaviour.Status.DETECTED ||
 			newStatus == TrackableBehaviour.Status.TRACKED ||
 			newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
@@ -66,7 +63,8 @@ ITrackableEventHandler
 	public void RefreshTrackableState() 
 	{
 		if (mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.DETECTED ||
-			mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.TRACKED )
+			mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.TRACKED ||
+			mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
 		{
 			OnTrackingFound();
 		}

@@ -20,6 +20,7 @@ public class JobTests : App
         Assert.Null(GameObject.Find("ImageTarget"));
         Player.Wait(0.5f);
         Assert.NotNull(GameObject.Find("ImageTarget"));
+        Assert.DoesNotContain("Exception", Log.ToString());
 
         Restart();
         Assert.Null(Player.dialog);

@@ -142,7 +142,7 @@ public class CatalogueRuleTests : App
     }
 
     [Fact]
-    public void Refresh_HidesAModelPlacedUnderExtendedTracking()
+    public void Refresh_ShowsAModelPlacedUnderExtendedTracking()
     {
         Launch();
         Marker(TrackableBehaviour.Status.TRACKED);
@@ -151,7 +151,7 @@ public class CatalogueRuleTests : App
         Marker(TrackableBehaviour.Status.EXTENDED_TRACKED);
         Tap("LAMPS");
         Tap("low:Floor lamp");
-        Assert.All(Placed.GetComponentsInChildren<Renderer>(true), r => Assert.False(r.enabled));
+        Assert.All(Placed.GetComponentsInChildren<Renderer>(true), r => Assert.True(r.enabled));
     }
 }
 
@@ -245,15 +245,15 @@ public class PanelRuleTests : App
     }
 
     [Fact]
-    public void Credits_ATapOnResetCountsAsOutsideAndANegativeAnswerKeepsTheSettings()
+    public void Credits_ATapOnResetKeepsThemOpenAndANegativeAnswerKeepsTheSettings()
     {
         Launch();
         Tap("logo");
         Tap("button:reset tutorial");
-        Assert.Null(Shown("credits"));
-        Assert.Equal(0, Controller.getCurrentRank());
         Assert.Equal("Tutorial", Player.dialog.title);
         Player.Answer(false);
+        Assert.NotNull(Shown("credits"));
+        Assert.Equal(Get<LogoHandler>("Logo").rank, Controller.getCurrentRank());
         Assert.True(PlayerPrefs.HasKey("SysaZaTagAlert"));
         Assert.NotNull(GameObject.Find("ImageTarget"));
     }
