@@ -108,7 +108,7 @@ public class CreditsHandler : MonoBehaviour
 		// wide.
 		float horButtonScale = vertButtonScale * realWidthButton / realHeightButton;
 		
-		float relativeButtonPadding = Screen.width / paddingButtonScale;
+		float relativeButtonPadding = paddingButtonScale == 0 ? 0 : Screen.width / paddingButtonScale;
 
 		// Right-aligned inside the panel, short of the right edge by one title-strip width, and
 		// overlapping the panel's bottom edge by two thirds of a button height.
@@ -197,9 +197,10 @@ public class CreditsHandler : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			
 			// draw the title area rotated
-			Vector2 pivotPoint = new Vector2( creditsRect.rect.x + (creditsRect.rect.width / verticalTitleWidthScale) / 2, creditsRect.rect.height / 2 );
+			Vector2 pivotPoint = new Vector2( creditsRect.rect.height / 2, creditsRect.rect.height / 2 );
 			// Turns the title area by 270 degrees so the title reads vertically along the left
-			// strip; the area below is set up with height and width swapped.
+			// strip; the area below is set up with height and width swapped, and turning it about
+			// this pivot, in the panel's own coordinates, lays it on the strip.
 			GUIUtility.RotateAroundPivot( 270, pivotPoint );
 			GUILayout.BeginArea( new Rect(0, 0, creditsRect.rect.height, (creditsRect.rect.width / verticalTitleWidthScale) ) );
 			GUILayout.BeginVertical();

@@ -101,10 +101,10 @@ public class IGUIElement {
 			
 			case Position.SHOWN: 
 				if(currentPosition != Position.SHOWN) {
-					updatePosition();
 					// Coming from HIDDEN, the slide in takes an extra fadeDelay seconds.
 					if(currentPosition == Position.HIDDEN) LeanTween.move(LTrect, SHOWN_POSITION, 1F + fadeDelay, faded);
 					else LeanTween.move(LTrect, SHOWN_POSITION, 1F, faded);
+					updatePosition();
 					}
 				break;
 				

@@ -108,6 +108,7 @@ public class LoadingScene : MonoBehaviour
 			WWW www = new WWW(uri);
 			yield return www;
 			Save(www, outputFilePath);
+			www.Dispose();
 			yield return new WaitForEndOfFrame();
 		}
 	}

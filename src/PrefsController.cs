@@ -27,11 +27,18 @@ public class PrefsController : MonoBehaviour {
 			while (!loaded) {
 				if (PlayerPrefs.HasKey ("Bookmark#" + i)) {
 					string bookmark = PlayerPrefs.GetString ("Bookmark#" + i);
-					if (bookmark != null) {
-						bookmarks.Add (bookmark, controller.getByName (bookmark));
+					GameObject prefab = null;
+					try { prefab = controller.getByName (bookmark); } catch (KeyNotFoundException) { }
+					if (prefab != null) {
+						bookmarks.Add (bookmark, prefab);
 					} 
 					else {
 						Debug.Log("Bookmark#" + i + " doesn't actually exist in assets. It will be automatically deleted.");
+						// The later keys move down, so the same number is read again.
+						PlayerPrefs.DeleteKey ("Bookmark#" + i);
+						DecreaseNextIndices (i + 1);
+						PlayerPrefs.Save ();
+						i--;
 					}
 				} 
 				else {

@@ -10,6 +10,9 @@ public class ProgressBarLoadingScene : MonoBehaviour {
 
 	public LoadingScene scene;
 
+	// Set once the switch is on its way, so that later GUI passes do not start it again.
+	private bool changing = false;
+
 	// Could run some more complicated initialization code here.
 	void Start () {
 	
@@ -29,7 +32,8 @@ public class ProgressBarLoadingScene : MonoBehaviour {
 			gameObject.GetComponent<EnergyBar>().SendMessage ("SetValueF", value);
 			Debug.Log ("Loading progress: " + value);
 		}
-		if (value >= 0.5f) {
+		if (value >= 0.5f && !changing) {
+			changing = true;
 			StartCoroutine (WaitThenChange ());
 		}
 	}

@@ -206,6 +206,13 @@ public class JobTests : App
         Player.Answer(true);
         Assert.False(PlayerPrefs.HasKey("FirstTime"));
         Assert.Equal("Welcome", Player.dialog.title);
+        Player.Answer(false);
+        while (!GameObject.Find("Credits")) Player.Frame();
+        Get<CreditsHandler>("Credits").paddingButtonScale = 0;
+        Player.Wait(2);
+        Tap("logo");
+        var contact = Shown("button:contact").rect;
+        Assert.Equal(contact.x - contact.width, Shown("button:mail").rect.x);
     }
 
     [Fact]
@@ -224,6 +231,12 @@ public class JobTests : App
         prefs = Get<PrefsController>("Bookmarks");
         Assert.True(prefs.hasBookmarks());
         Assert.Equal(new[] { "desk-lamp" }, prefs.getBookmarks().Select(b => b.GetComponent<Info>().name));
+        PlayerPrefs.SetString("Bookmark#1", "gone");
+        PlayerPrefs.SetString("Bookmark#2", "desk-lamp");
+        Restart();
+        Assert.Equal(new[] { "desk-lamp" }, Get<PrefsController>("Bookmarks").getBookmarks().Select(b => b.GetComponent<Info>().name));
+        Assert.Equal("desk-lamp", PlayerPrefs.GetString("Bookmark#1"));
+        Assert.False(PlayerPrefs.HasKey("Bookmark#2"));
     }
 
     [Fact]

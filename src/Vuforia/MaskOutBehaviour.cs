@@ -16,9 +16,9 @@ namespace Vuforia
             if (VuforiaRuntimeUtilities.IsVuforiaEnabled())
             {
                 var r = GetComponent<Renderer>();
-                // The materials array is read only to count slots; sharedMaterials then replaces
-                // them.
-                var rendererSharedMaterialCount = r.materials.Length;
+                // The sharedMaterials array is read only to count slots, which makes no copies of
+                // the materials; sharedMaterials then replaces them.
+                var rendererSharedMaterialCount = r.sharedMaterials.Length;
                 if (rendererSharedMaterialCount == 1)
                 {
                     r.sharedMaterial = maskMaterial;

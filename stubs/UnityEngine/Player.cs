@@ -319,10 +319,12 @@ namespace UnityEngine
     }
 
     /// Reads a local file; done at once.
-    public sealed class WWW : YieldInstruction
+    public sealed class WWW : YieldInstruction, IDisposable
     {
         public WWW(string url) => bytes = File.ReadAllBytes(url);
         public byte[] bytes { get; }
+        /// The file is read whole at once: there is no request left to release.
+        public void Dispose() { }
     }
 
     public static class Screen
