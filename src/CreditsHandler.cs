@@ -128,7 +128,7 @@ public class CreditsHandler : MonoBehaviour
 		resetTutorialButtonRect = new LTRect ( creditsRect.rect.x + creditsRect.rect.width / verticalTitleWidthScale, contactUsButtonRect.rect.y, horButtonScale, vertButtonScale);
 
 		// setup styles, relative to ratio. Breakpoint for letterboxing it at 16:10
-		if( (float)Screen.width / (float)Screen.height < 1.7f )
+		if( (float)Screen.width / Screen.height < 1.7f )
 		{
 			// Screens narrower than 1.7:1 get smaller text and title, and no title offset; the
 			// image size is the same in both branches.
@@ -325,9 +325,8 @@ public class CreditsHandler : MonoBehaviour
 			LeanTween.alpha(creditsRect, 0.0f, 0.7f, data);
 
 			// reset, so that the back button multi touch feature works again
-			int reset = 0;
-			// Rank 0 matches the rank LogoHandler set when it opened the credits.
-			controller.setRank( reset );
+			// Rank 0 is the categories' rank; LogoHandler raised it to its own when it opened the credits.
+			controller.setRank( 0 );
 
 		}
 	}

@@ -139,9 +139,9 @@ public class InfoPanelView : MonoBehaviour, ITrackableEventHandler {
 		
 		// Font size is width/50 capped at 21, doubled above 1280 wide. For example, width 1440
 		// gives 21 * 2 = 42.
-		infoTabSkin.fontSize = (int) (Mathf.Min(Screen.width / 50, 21) * (1 + (Screen.width > 1280 ? 1 : 0)));
-		infoPanelSkin.fontSize = (int) (Mathf.Min(Screen.width / 50, 21) * (1 + (Screen.width > 1280 ? 1 : 0)));
-		productNameSkin.fontSize = (int) (Mathf.Min(Screen.width / 50, 21) * (1 + (Screen.width > 1280 ? 1 : 0)));
+		infoTabSkin.fontSize = Mathf.Min(Screen.width / 50, 21) * (1 + (Screen.width > 1280 ? 1 : 0));
+		infoPanelSkin.fontSize = Mathf.Min(Screen.width / 50, 21) * (1 + (Screen.width > 1280 ? 1 : 0));
+		productNameSkin.fontSize = Mathf.Min(Screen.width / 50, 21) * (1 + (Screen.width > 1280 ? 1 : 0));
 		}
 	
 	void OnGUI(){

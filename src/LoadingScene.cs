@@ -89,8 +89,7 @@ public class LoadingScene : MonoBehaviour
 
 		public Texture2D splashToRender ()
 		{
-			Texture2D result = splashScreenAndroid;
-				return result;
+				return splashScreenAndroid;
 		}
 
 	private IEnumerator ExtractObbDatasets() {

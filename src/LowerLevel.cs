@@ -33,10 +33,8 @@ public class LowerLevel : LabelView {
       trimText();
 
       if (GUI.Button(view.rect(), searchResultsString + trimmedText.ToUpper(), background)) {
-         int rank = 0;
-
          if (!view.render()) {
-            transform.parent.BroadcastMessage("show", rank);
+            transform.parent.BroadcastMessage("show", 0);
 
             controller.setRank(view.rank);
 
