@@ -27,7 +27,7 @@ public class InfoPanelView : MonoBehaviour, ITrackableEventHandler {
 	LTRect infoPanel, infoTab;
 	InfoStatus currentInfoStatus;
 	
-	float infoPWidth, infoTHeight, infoTWidth, bheight, bwidht;
+	float infoPWidth, infoTHeight, infoTWidth, bheight, bwidth;
 	bool photoEnabled;
 	float hqBGside, scrollHeight;
 	
@@ -105,7 +105,7 @@ public class InfoPanelView : MonoBehaviour, ITrackableEventHandler {
 		hqBGside = Screen.width / hqBackground;
 		scrollHeight = Screen.height / scroll;
 		bheight = Screen.height/buttonHeight;
-		bwidht = Screen.width/buttonWidth;
+		bwidth = Screen.width/buttonWidth;
 		
 		// The tab always sits at the panel's left edge. FLAG_ONLY leaves only the tab visible, and
 		// HIDDEN pushes both off the right edge; the panel goes one tab-width further so it stays
@@ -195,7 +195,7 @@ public class InfoPanelView : MonoBehaviour, ITrackableEventHandler {
 				
 				GUILayout.BeginHorizontal();
 				GUILayout.FlexibleSpace();
-				if(GUILayout.Button(buyButton, GUILayout.Height(bheight), GUILayout.Width(bwidht)))
+				if(GUILayout.Button(buyButton, GUILayout.Height(bheight), GUILayout.Width(bwidth)))
 				{
 					AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 					AndroidJavaObject objActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
@@ -215,13 +215,13 @@ public class InfoPanelView : MonoBehaviour, ITrackableEventHandler {
 				GUILayout.FlexibleSpace();
 				
 				if(photoEnabled){
-					if(GUILayout.Button(photoButton, GUILayout.Height(bheight), GUILayout.Width(bwidht))){
+					if(GUILayout.Button(photoButton, GUILayout.Height(bheight), GUILayout.Width(bwidth))){
 						Debug.Log("CHEESE!");
 						Camera.main.GetComponent<Screenshot>().TakeScreenshot();
 						}
 					
 					}
-				else GUILayout.Button(noPhotosButton, GUILayout.Height(bheight), GUILayout.Width(bwidht));
+				else GUILayout.Button(noPhotosButton, GUILayout.Height(bheight), GUILayout.Width(bwidth));
 				
 				GUILayout.FlexibleSpace();
 				GUILayout.EndHorizontal();

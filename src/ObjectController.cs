@@ -105,21 +105,21 @@ public class ObjectController : MonoBehaviour {
             prefabs.Add(currentInfo.name, currentRawPrefab);
 
             string category = currentInfo.category;
-            string cate = currentInfo.subcategory; 
+            string subcategory = currentInfo.subcategory; 
             if (categories.ContainsKey(category)) {
-                if (!categories[category].Contains(cate)) {
-                    categories[category].Add(cate);
+                if (!categories[category].Contains(subcategory)) {
+                    categories[category].Add(subcategory);
                 }
             } else {
                 categories[category] = new List<string>();
-                categories[category].Add(cate);
+                categories[category].Add(subcategory);
             }
 
-            if (subcategories.ContainsKey(cate)) {
-                subcategories[cate].Add(currentRawPrefab);
+            if (subcategories.ContainsKey(subcategory)) {
+                subcategories[subcategory].Add(currentRawPrefab);
             } else {
-                subcategories[cate] = new List<GameObject>();
-                subcategories[cate].Add(currentRawPrefab);
+                subcategories[subcategory] = new List<GameObject>();
+                subcategories[subcategory].Add(currentRawPrefab);
             }
         }
 
@@ -163,9 +163,9 @@ public class ObjectController : MonoBehaviour {
 
         // The prefab passed in is the catalogue entry holding Info; the model that is spawned is a
         // separate asset found under "3D/" plus prefabName in a Resources folder.
-        GameObject assetBundle = (GameObject)Resources.Load("3D/" + prefab.GetComponent<Info>().prefabName, typeof(GameObject));
+        GameObject model = (GameObject)Resources.Load("3D/" + prefab.GetComponent<Info>().prefabName, typeof(GameObject));
 
-        currentInstance = Instantiate(assetBundle, 
+        currentInstance = Instantiate(model, 
 			prefab.GetComponent<Info>().position, 
 			quat);
         
@@ -277,13 +277,13 @@ public class ObjectController : MonoBehaviour {
         return favorite;
     }
 
-    public Texture getPreview(string objectName) {
+    public Texture getPreview(string category) {
         // The keys are category names, filled in by fillDictionaries.
-        if (!categoriesPreviews.ContainsKey(objectName)) {
+        if (!categoriesPreviews.ContainsKey(category)) {
             return null;
         }
 
-        return categoriesPreviews[objectName];
+        return categoriesPreviews[category];
     }
 
     public bool instantiated() {

@@ -90,7 +90,7 @@ public class Viewfinder : MonoBehaviour, ITrackableEventHandler {
 	
 		}
 		
-	public void setProductSelected(bool boolean){
-		isProductSelected = boolean;
+	public void setProductSelected(bool selected){
+		isProductSelected = selected;
 		}
 }

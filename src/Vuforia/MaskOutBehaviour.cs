@@ -25,12 +25,12 @@ namespace Vuforia
                 }
                 else
                 {
-                    var renderD = new Material[rendererSharedMaterialCount];
+                    var maskMaterials = new Material[rendererSharedMaterialCount];
                     for (var i = 0; i < rendererSharedMaterialCount; i++)
                     {
-                        renderD[i] = maskMaterial;
+                        maskMaterials[i] = maskMaterial;
                     }
-                    r.sharedMaterials = renderD;
+                    r.sharedMaterials = maskMaterials;
                 }
             }
         }
