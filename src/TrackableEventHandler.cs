@@ -62,16 +62,8 @@ ITrackableEventHandler
 
 	public void RefreshTrackableState() 
 	{
-		if (mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.DETECTED ||
-			mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.TRACKED ||
-			mTrackableBehaviour.CurrentStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
-		{
-			OnTrackingFound();
-		}
-		else
-		{
-			OnTrackingLost();
-		}	
+		// The same rule as a tracking event, applied to the current status.
+		OnTrackableStateChanged(mTrackableBehaviour.CurrentStatus, mTrackableBehaviour.CurrentStatus);
 	}
 	#endregion // PUBLIC_METHODS
 	
